@@ -1929,11 +1929,11 @@ public class AllSkill : MonoBehaviour
         // 触发概率
         if (UnityEngine.Random.Range(0, 100) >= 1)
             return;
-        // Boss id "0" has no row in bossData. Other ids index row id-1, and the first comma field
-        // is parsed as a long.
+        // Boss id n is row n + 1 of bossData (row 0 is the header), and its first comma field, the
+        // boss's full hp, is parsed as a long.
         if (Manager.instace.boss.bossID == "0")
             return;
-        long damage = (long)(long.Parse(Manager.instace.bossData[int.Parse(Manager.instace.boss.bossID) - 1].Split(',')[0]) * 0.01f);
+        long damage = (long)(long.Parse(Manager.instace.bossData[int.Parse(Manager.instace.boss.bossID) + 1].Split(',')[0]) * 0.01f);
         // Takes 1% of that parsed first field directly off Hp, bypassing Damaged and resistance.
         // It also credits the damage to this unit's totalDamage by hand.
         Manager.instace.boss.Hp -= damage;

@@ -436,6 +436,8 @@ public class Manager : MonoBehaviour
         //转生
         SetInt("transmigration", 0);
         SetString("transmigrationUseTime", System.DateTime.Now.ToString());
+        //离线时间：首次启动时离线面板就会读取
+        SetString("outlineTime", System.DateTime.Now.ToString());
         //广告
         SetInt("ads", 0);
         //背景音乐

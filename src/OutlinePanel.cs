@@ -74,7 +74,7 @@ public class OutlinePanel : MonoBehaviour
         title.gameObject.SetActive(true);
         mark.enabled = false;
 
-        if (Manager.instace.languageType == LanguageType.cn)
+        if (Manager.instace.languageType == Manager.LanguageType.Chinese)
         {
             cancelBtnText.fontSize = titleText.fontSize = desText.fontSize = adsBtnText.fontSize = 50;
         }
@@ -169,8 +169,8 @@ public class OutlinePanel : MonoBehaviour
     void ShowOutlineEarnings()
     {
         Manager.instace.outlineListPanel.Init();
-        // Seconds since the saved time, capped at 28800 (8 hours). A missing or unparsable
-        // "outlineTime" makes Parse throw.
+        // Seconds since the saved time, capped at 28800 (8 hours). InitData stores "outlineTime" for
+        // a new save, so it is there at the first start.
         int timeFlag = (int)(System.DateTime.Now - System.DateTime.Parse(PlayerPrefs.GetString("outlineTime"))).TotalSeconds;
         if (timeFlag > 28800)
         {
