@@ -420,6 +420,8 @@ public class Manager : MonoBehaviour
             {
                 DeleteKey("soldier_" + soldierInfoItemList[i].soldier.id + "_openSkill");
                 DeleteAll();
+                // The rest of this scene still starts in this frame and reads the save: seed it anew.
+                InitData();
                 SceneManager.LoadSceneAsync("game");
             }
         }

@@ -31,10 +31,11 @@ public abstract class GameTest : IDisposable
         return manager;
     }
 
-    // Quits, then starts again on the same prefs.
-    protected Manager Restart()
+    // Quits, then starts again on the same prefs, changed in between by `change` if given.
+    protected Manager Restart(Action change = null)
     {
         Host.Quit();
+        change?.Invoke();
         Host.Reset();
         return StartGame();
     }
