@@ -35,6 +35,7 @@ public abstract class GameTest : IDisposable
     protected Manager Restart(Action change = null)
     {
         Host.Quit();
+        Assert.Empty(Host.Errors);
         change?.Invoke();
         Host.Reset();
         return StartGame();
