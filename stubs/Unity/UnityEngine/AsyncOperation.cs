@@ -1,0 +1,7 @@
+// Stands in for UnityEngine.AsyncOperation.
+namespace UnityEngine
+{
+    public class AsyncOperation
+    {
+    }
+}

@@ -1,0 +1,8 @@
+// Stands in for UnityEngine.AudioClip.
+namespace UnityEngine
+{
+    public class AudioClip : Object
+    {
+        public float length;
+    }
+}
