@@ -131,12 +131,13 @@ public class CrystalPanel : MonoBehaviour
     private void OnUpClick(int i)
     {
         int lv = PlayerPrefs.GetInt(keys[i] + "_lv");
-        if (GetCrystal(i) < UpCost(lv))
+        long cost = UpCost(lv);
+        if (GetCrystal(i) < cost)
         {
             Manager.instace.ScaleTween(amountText[i].transform, 1.2f);
             return;
         }
-        SetCrystal(i, GetCrystal(i) - UpCost(lv));
+        SetCrystal(i, GetCrystal(i) - cost);
         PlayerPrefs.SetInt(keys[i] + "_lv", lv + 1);
         GetInfo();
     }

@@ -175,10 +175,11 @@ public class SoldierInfoItem : MonoBehaviour
 
     private void Update()
     {
+        float aspd = TotalAspd;
         attackTimer += Time.deltaTime;
-        if (attackTimer < TotalAspd)
+        if (attackTimer < aspd)
             return;
-        attackTimer -= TotalAspd;
+        attackTimer -= aspd;
         Attacking(TotalAtk);
         allSkill.AttackingCall();
         UpdateShow();
@@ -219,8 +220,9 @@ public class SoldierInfoItem : MonoBehaviour
     public void UpdateShow()
     {
         lvText.text = Manager.instace.baseLanguage[0] + soldier.lv;
+        // UpdateShowGainAtk already pushes the gains to the open panel.
         UpdateShowGainAtk();
-        UpdateShowGainAspd();
+        UpdateShowAspd();
     }
 
     public void UpdateShowAspd()

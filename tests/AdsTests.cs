@@ -13,11 +13,17 @@ public class AdsTests : GameTest
     // Starts again as if the game had been left `minutes` ago (the quit right after a start saves nothing).
     void StartAway(double minutes)
     {
-        Host.Quit();
-        Assert.Empty(Host.Errors);
-        PlayerPrefs.SetString("outlineTime", DateTime.Now.AddMinutes(-minutes).ToString());
-        Host.Reset();
-        StartGame();
+        Restart(() => PlayerPrefs.SetString("outlineTime", DateTime.Now.AddMinutes(-minutes).ToString()));
+    }
+
+    // The offline panel offers collect alone, and only once `seconds` have passed.
+    static void OnlyCollectAfter(float seconds)
+    {
+        Host.Wait(seconds - 0.1f);
+        Assert.False(Active(Offline.TrimEnd('/')));
+        Host.Wait(0.2f);
+        Assert.True(Active(Offline + "cancelBtn"));
+        Assert.False(Active(Offline + "adsBtn"));
     }
 
     // Gold the units earned by fighting since the counts were taken is left out.
@@ -124,21 +130,13 @@ public class AdsTests : GameTest
         StartAway(9);
         Assert.False(Active("outlinePanel"));
         StartAway(11);
-        Host.Wait(2.9f);
-        Assert.False(Active(Offline.TrimEnd('/')));
-        Host.Wait(0.2f);
-        Assert.True(Active(Offline + "cancelBtn"));
-        Assert.False(Active(Offline + "adsBtn"));
+        OnlyCollectAfter(3);
 
         // The offline placement off: after 23 s.
         Host.Network = true;
         Host.AdsDisabled.Add(LorbetraAds.offline);
         StartAway(11);
-        Host.Wait(22.9f);
-        Assert.False(Active(Offline.TrimEnd('/')));
-        Host.Wait(0.2f);
-        Assert.True(Active(Offline + "cancelBtn"));
-        Assert.False(Active(Offline + "adsBtn"));
+        OnlyCollectAfter(23);
     }
 
     [Fact]

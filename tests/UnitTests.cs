@@ -18,19 +18,19 @@ public class UnitTests : GameTest
     Manager Saved(params object[] keyValues)
     {
         StartGame();
-        Host.Quit();
-        Host.Reset();
-        for (int i = 0; i < keyValues.Length; i += 2)
+        return Restart(() =>
         {
-            string key = (string)keyValues[i];
-            if (keyValues[i + 1] is int n)
-                SetInt(key, n);
-            else if (keyValues[i + 1] is float f)
-                SetFloat(key, f);
-            else
-                SetString(key, (string)keyValues[i + 1]);
-        }
-        return StartGame();
+            for (int i = 0; i < keyValues.Length; i += 2)
+            {
+                string key = (string)keyValues[i];
+                if (keyValues[i + 1] is int n)
+                    SetInt(key, n);
+                else if (keyValues[i + 1] is float f)
+                    SetFloat(key, f);
+                else
+                    SetString(key, (string)keyValues[i + 1]);
+            }
+        });
     }
 
     static long Shown(string path)
