@@ -320,6 +320,7 @@ public class GemPanel : MonoBehaviour
         StartGemAdsTimer();
         mxb_remainingTime = mxb_adsTimeGap;
         InvokeRepeating("UpdateMxbAdsRemainingTime",0,1);
+        InvokeRepeating("ShowPurchasingPanel",0,1);
         gameObject.SetActive(false);
     }
     /// <summary>

@@ -101,7 +101,7 @@ public class GiftType : MonoBehaviour
         {
             name = language[36 + i];
             level = PlayerPrefs.GetInt("gift" + crystalKeys[i]);
-            effect = language[26].Replace("[value]", (level * 5).ToString());
+            effect = language[26].Replace("[level]", level.ToString()).Replace("[value]", (level * 5).ToString());
         }
         texts[i].text = name + " " + language[49] + level + "\n" + effect;
     }

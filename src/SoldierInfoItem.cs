@@ -219,7 +219,6 @@ public class SoldierInfoItem : MonoBehaviour
 
     public void UpdateShow()
     {
-        lvText.text = Manager.instace.baseLanguage[0] + soldier.lv;
         // UpdateShowGainAtk already pushes the gains to the open panel.
         UpdateShowGainAtk();
         UpdateShowAspd();
@@ -234,6 +233,7 @@ public class SoldierInfoItem : MonoBehaviour
 
     public void UpdateShowGainAtk()
     {
+        lvText.text = Manager.instace.baseLanguage[0] + soldier.lv;
         atkText.text = Manager.instace.baseLanguage[1] + Manager.instace.NumShow(PanelAtk.ToString());
         if (PanelShowsThis())
         {
@@ -244,6 +244,7 @@ public class SoldierInfoItem : MonoBehaviour
 
     public void UpdateShowGainAspd()
     {
+        lvText.text = Manager.instace.baseLanguage[0] + soldier.lv;
         UpdateShowAspd();
         if (PanelShowsThis())
             UpdateShowSoldierUI();

@@ -249,6 +249,9 @@ public class AdsTests : GameTest
     {
         StartGame();
         OpenShop();
+        Assert.False(Active(Shop + "purchasingBtn"));
+        Host.Wait(2);
+        Assert.True(Active(Shop + "purchasingBtn"));
         Tap(Shop + "purchasingBtn");
         Assert.True(Active("operatePanel/gemPanel/purchasingPanel"));
     }

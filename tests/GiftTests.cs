@@ -56,6 +56,7 @@ public class GiftTests : GameTest
         Assert.Equal(1.49f, human.TotalAspd, 4);
         Assert.Equal(2, manager.crystalPanel.PowerProduceRate);
         Assert.Equal(1, manager.crystalPanel.SpiritProduceRate);
+        Assert.EndsWith("\n产量+1，+5%", TextOf(Rows + "crystal/gift_0/text"));
         Assert.Contains(Level(2), TextOf(Rows + "atk/gift_0/text"));
         Assert.Equal(manager.baseLanguage[45] + 5, TextOf("operatePanel/giftPanel/giftPoint/giftUseText"));
 

@@ -131,11 +131,8 @@ public class UnitTests : GameTest
         Assert.Equal(manager.baseLanguage[50].Replace("[value]", "50"), TextOf(Panel + "scroll/content/_skill_1/openLvText"));
         Assert.Equal(manager.baseLanguage[63], TextOf(Extra + "openSkillBtn"));
         Assert.Equal("0/40", TextOf(Panel + "soldierInfoItem/slider/Text"));
-        Tap(Atk + "upBtn");
-        Assert.Equal("Lv.0", TextOf(Row + "1/lvText"));
         Tap(Panel + "soldierInfoItem");
         Assert.False(Active("operatePanel/soldierPanel"));
-        Assert.Equal("Lv.1", TextOf(Row + "1/lvText"));
     }
 
     [Fact]
@@ -149,8 +146,10 @@ public class UnitTests : GameTest
         long atk = Shown(Panel + "soldierInfoItem/atk") + Shown(Atk + "gainText") + Shown(Atk + "upStarAtkText");
         Tap(Atk + "upBtn");
         Assert.Equal(atk, unit.PanelAtk);
+        Assert.Equal("Lv.40", TextOf(Row + "1/lvText"));
         long price2 = Shown(Aspd + "priceText"), crystal2 = Shown(Aspd + "crystalText");
         Tap(Aspd + "upBtn");
+        Assert.Equal("Lv.41", TextOf(Row + "1/lvText"));
         Assert.Equal(20000 - price - price2, manager.crystalPanel.Space);
         Assert.Equal(2000 - crystal - crystal2, manager.crystalPanel.Power);
         Assert.Equal(0, manager.Gold);

@@ -8,7 +8,8 @@ public static class SceneBuilder
     {
         "operatePanel/giftPanel", "operatePanel/gemPanel", "operatePanel/gemPanel/mask",
         "operatePanel/gemPanel/mask/slots", "operatePanel/gemPanel/mask/turntable", "operatePanel/gemPanel/mask/fruit",
-        "operatePanel/gemPanel/purchasingPanel", "operatePanel/setPanel", "operatePanel/buyPanel",
+        "operatePanel/gemPanel/purchasingPanel", "operatePanel/gemPanel/bg/scroll/content/purchasingBtn",
+        "operatePanel/setPanel", "operatePanel/buyPanel",
         "operatePanel/crystalPanel", "operatePanel/soldierPanel", "operatePanel/soldierPanel/openSkillPanel",
         "operatePanel/bottomBar/buyPanelBtn/redPoint", "outlinePanel", "outlineListPanel", "guidePanel",
         "exitPanel", "topBar/switchPanel", "bg/rain",

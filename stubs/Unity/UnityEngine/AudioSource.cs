@@ -8,6 +8,10 @@ namespace UnityEngine
 
         public bool isPlaying => clip != null && Engine.time < playedAt + clip.length;
 
-        public void Play() => playedAt = Engine.time;
+        public void Play()
+        {
+            playedAt = Engine.time;
+            Debug.Log("music " + clip.name);
+        }
     }
 }

@@ -29,7 +29,8 @@ namespace UnityEngine
         // After the ad, answers "pos|0" (watched) or "pos|1" (skipped or not available) as UnitySendMessage does.
         static void ShowAd(string pos, string objName, string method)
         {
-            Debug.Log("ad " + pos + " shown");
+            if (Enabled(pos))
+                Debug.Log("ad " + pos + " shown");
             if (pos == "Banner")
                 return;
             string result = pos + (Enabled(pos) && !Host.AdsSkip ? "|0" : "|1");
