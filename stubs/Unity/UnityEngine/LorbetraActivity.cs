@@ -29,11 +29,12 @@ namespace UnityEngine
         // After the ad, answers "pos|0" (watched) or "pos|1" (skipped or not available) as UnitySendMessage does.
         static void ShowAd(string pos, string objName, string method)
         {
-            if (Enabled(pos))
+            bool enabled = Enabled(pos);
+            if (enabled)
                 Debug.Log("ad " + pos + " shown");
             if (pos == "Banner")
                 return;
-            string result = pos + (Enabled(pos) && !Host.AdsSkip ? "|0" : "|1");
+            string result = pos + (enabled && !Host.AdsSkip ? "|0" : "|1");
             Engine.Schedule(Host.AdSeconds, () => Engine.FindActive(go => go.name == objName)?.SendMessage(method, result));
         }
     }
