@@ -67,10 +67,10 @@ public class AllSkill : MonoBehaviour
     private bool TitanRun;
     private bool WishRun;
     /// <summary>
-    /// Holds the speed Wish added, so the amount can be taken back when the skill is lost. Only the
-    /// value from the last unit in the loop survives, because Wish overwrites it on every pass.
+    /// Holds the speed Wish added to each unit, so the amount can be taken back when the skill is
+    /// lost.
     /// </summary>
-    private float wishApsd;
+    private Dictionary<SoldierInfoItem, float> wishApsd = new Dictionary<SoldierInfoItem, float>();
     // 常规
     private bool SummonRun;
     private bool EvilScytheRun;
@@ -93,6 +93,8 @@ public class AllSkill : MonoBehaviour
     private bool realityBefall = false;
     private bool DestroyDayRun;
     private bool AlmightyOmniscientRun;
+    // Reverts of temporary buffs that are still waiting; StopSkill runs them at once.
+    private List<IEnumerator> pendingReverts = new List<IEnumerator>();
 
     void Awake()
     {
@@ -104,10 +106,33 @@ public class AllSkill : MonoBehaviour
     // 暂停所有技巧
     public void StopSkill()
     {
-        // This ends every loop and every pending revert coroutine on this component. A buff whose
-        // revert was waiting is never subtracted, and its guard flag stays true, so InitCall will
-        // not restart that skill until something clears the flag.
         StopAllCoroutines();
+        // Each revert still waiting runs to its end now, so no temporary buff outlives the stop. A
+        // revert may start another (EvilScythe) or restart its skill; the second stop ends those.
+        while (pendingReverts.Count > 0)
+        {
+            IEnumerator revert = pendingReverts[0];
+            pendingReverts.RemoveAt(0);
+            while (revert.MoveNext())
+            {
+            }
+        }
+        StopAllCoroutines();
+        // Cleared so that InitCall starts every timed skill again.
+        DuellingSwordRun = PassExpRun = ThornWhipRun = PracticeSpiritRun = RageRun = FlurryRun = LaserGunRun = false;
+        EnergyFillingRun = RealityImmoRun = PulseDrillRun = DeathStaringRun = GhostCombineRun = GhostCloneRun = false;
+        SoulSlashRun = DeathPowerRun = SoulBulletRun = SoulRebirthRun = SoulCallingRun = CurtainOfNightRun = false;
+        BigSacrificeRun = PurficationRun = TitanRun = SummonRun = EvilScytheRun = JudgeRun = CordialRun = false;
+        LovesPraiseRun = WriteAngleRun = RescueRun = DestroyDayRun = AlmightyOmniscientRun = false;
+    }
+
+    // Runs the revert of a temporary buff, kept in pendingReverts while it waits.
+    private IEnumerator Pending(IEnumerator revert)
+    {
+        pendingReverts.Add(revert);
+        while (revert.MoveNext())
+            yield return revert.Current;
+        pendingReverts.Remove(revert);
     }
 
     // 根据需要启动技巧，减少无谓性能消耗
@@ -623,14 +648,12 @@ public class AllSkill : MonoBehaviour
                 return;
             isLimAspd = true;
             float time = 5;
-            // The old SkillTempAspd is captured so Limaspd restores that exact value, not a
-            // computed inverse. Any other change to SkillTempAspd made during the 5 s is
-            // overwritten on restore.
-            float aspd = soldierInfoItem.SkillTempAspd;
-            // Sets the temporary term so the unit's base aspd is offset down to the 0.2 floor
-            // while the effect lasts.
-            soldierInfoItem.SkillTempAspd = soldierInfoItem.soldier.aspd - 0.2f;
-            StartCoroutine(Limaspd(time, aspd));
+            // Raises the temporary term so the unit's base aspd is offset down to the 0.2 floor
+            // while the effect lasts. Limaspd takes back only this amount, so what other skills
+            // add or take back during the 5 s stays theirs.
+            float aspd = soldierInfoItem.soldier.aspd - 0.2f - soldierInfoItem.SkillTempAspd;
+            soldierInfoItem.SkillTempAspd += aspd;
+            StartCoroutine(Pending(Limaspd(time, aspd)));
             soldierInfoItem.ShowSkillResult(Manager.instace.skillDes[skillID].skillName);
         }
     }
@@ -638,7 +661,7 @@ public class AllSkill : MonoBehaviour
     IEnumerator Limaspd(float time, float aspd)
     {
         yield return new WaitForSeconds(time);
-        soldierInfoItem.SkillTempAspd = aspd;
+        soldierInfoItem.SkillTempAspd -= aspd;
         isLimAspd = false;
     }
 
@@ -1120,14 +1143,13 @@ public class AllSkill : MonoBehaviour
             if (Manager.instace.soldierInfoItemList[i].soldier.race == Race.Ogre)
             {
                 // +20 crit to every Ogre for 20 s while the next 80 s cycle is already scheduled.
-                // PulseDrillRun stays true until the cancel clears it, so the restarted coroutine
-                // exits at once, and the loop effectively resumes only from the next InitCall.
                 Manager.instace.soldierInfoItemList[i].SkillTempCritProb += 20;
             }
         }
         soldierInfoItem.ShowSkillResult(Manager.instace.skillDes[skillID].skillName);
+        PulseDrillRun = false;
         StartCoroutine(PulseDrill());
-        StartCoroutine(CanclePulseDrill());
+        StartCoroutine(Pending(CanclePulseDrill()));
     }
 
     // 取消脉冲钻
@@ -1143,7 +1165,6 @@ public class AllSkill : MonoBehaviour
                 Manager.instace.soldierInfoItemList[i].SkillTempCritProb -= 20;
             }
         }
-        PulseDrillRun = false;
     }
 
     // 常规技巧
@@ -1682,7 +1703,7 @@ public class AllSkill : MonoBehaviour
         }
         // The bossID is captured so the restore happens only on the same boss. A new boss keeps
         // its own resistances untouched.
-        StartCoroutine(_purfication(keep, Manager.instace.boss.bossID, values));
+        StartCoroutine(Pending(_purfication(keep, Manager.instace.boss.bossID, values)));
         soldierInfoItem.ShowSkillResult(Manager.instace.skillDes[skillID].skillName);
     }
 
@@ -1759,7 +1780,7 @@ public class AllSkill : MonoBehaviour
         // The boost is 2x PanelAtk at trigger time, kept in result so the exact same amount is
         // removed 20 s later, even if PanelAtk has since changed.
         soldierInfoItem.SkillTempAtk += soldierInfoItem.PanelAtk * 2;
-        StartCoroutine(CancleTitan(keepTime, result));
+        StartCoroutine(Pending(CancleTitan(keepTime, result)));
         soldierInfoItem.ShowSkillResult(Manager.instace.skillDes[skillID].skillName, result);
     }
 
@@ -1787,12 +1808,10 @@ public class AllSkill : MonoBehaviour
             {
                 for (int i = 0; i < Manager.instace.soldierInfoItemList.Count; i++)
                 {
-                    // Removes the stored amount only where it can be removed without going
-                    // negative. Because wishApsd holds a single value, units that were given less
-                    // than it are left unchanged.
-                    if (Manager.instace.soldierInfoItemList[i].SkillTempAspd >= wishApsd)
+                    // Removes what this unit was given; a unit bought since was given nothing.
+                    if (wishApsd.ContainsKey(Manager.instace.soldierInfoItemList[i]))
                     {
-                        Manager.instace.soldierInfoItemList[i].SkillTempAspd -= wishApsd;
+                        Manager.instace.soldierInfoItemList[i].SkillTempAspd -= wishApsd[Manager.instace.soldierInfoItemList[i]];
                     }
                     Manager.instace.soldierInfoItemList[i].UpdateShowAspd();
                 }
@@ -1812,12 +1831,12 @@ public class AllSkill : MonoBehaviour
             if (speed >= 0.1f)
             {
                 Manager.instace.soldierInfoItemList[i].SkillTempAspd += 0.1f;
-                wishApsd = 0.1f;
+                wishApsd[Manager.instace.soldierInfoItemList[i]] = 0.1f;
             }
             else
             {
                 Manager.instace.soldierInfoItemList[i].SkillTempAspd += speed;
-                wishApsd = speed;
+                wishApsd[Manager.instace.soldierInfoItemList[i]] = speed;
             }
             Manager.instace.soldierInfoItemList[i].UpdateShowAspd();
         }
@@ -1891,11 +1910,11 @@ public class AllSkill : MonoBehaviour
         yield return new WaitForSeconds(time);
         SoldierInfoItem deathSoldier = Manager.instace.soldierInfoItemList[UnityEngine.Random.Range(0, Manager.instace.soldierInfoItemList.Count)];
         // Disabling the component, presumably to stop the unit from acting, lasts 10 s. Then the
-        // unit gets 5x PanelAtk for another 10 s. EvilScytheRun clears only at the end, and no
-        // restart is scheduled from here, so the next cycle begins on a later InitCall.
+        // unit gets 5x PanelAtk for another 10 s. EvilScytheRun clears only at the end, where the
+        // next cycle starts.
         deathSoldier.enabled = false;
         int keepTime = 10;
-        StartCoroutine(SoldierRelive(keepTime, deathSoldier));
+        StartCoroutine(Pending(SoldierRelive(keepTime, deathSoldier)));
         soldierInfoItem.ShowSkillResult(Manager.instace.skillDes[skillID].skillName);
     }
 
@@ -1905,7 +1924,7 @@ public class AllSkill : MonoBehaviour
         deathSoldier.enabled = true;
         long tempAtk = deathSoldier.PanelAtk * 5;
         deathSoldier.SkillTempAtk += tempAtk;
-        StartCoroutine(CancleEvilScythe(keepTime, deathSoldier, tempAtk));
+        StartCoroutine(Pending(CancleEvilScythe(keepTime, deathSoldier, tempAtk)));
     }
 
     IEnumerator CancleEvilScythe(int keepTime, SoldierInfoItem deathSoldier, long tempAtk)
@@ -1913,6 +1932,8 @@ public class AllSkill : MonoBehaviour
         yield return new WaitForSeconds(keepTime);
         deathSoldier.SkillTempAtk -= tempAtk;
         EvilScytheRun = false;
+
+        StartCoroutine(EvilScythe());
     }
 
     // 常规技巧
@@ -2019,7 +2040,7 @@ public class AllSkill : MonoBehaviour
         }
 
         int keepTime = 10;
-        StartCoroutine(cordial(atkAdd, tempSoldier, keepTime));
+        StartCoroutine(Pending(cordial(atkAdd, tempSoldier, keepTime)));
         soldierInfoItem.ShowSkillResult(Manager.instace.skillDes[skillID].skillName);
     }
 
@@ -2080,7 +2101,7 @@ public class AllSkill : MonoBehaviour
         }
 
         int keepTime = 10;
-        StartCoroutine(Loverspraise(aspds, tempSoldier, keepTime));
+        StartCoroutine(Pending(Loverspraise(aspds, tempSoldier, keepTime)));
         soldierInfoItem.ShowSkillResult(Manager.instace.skillDes[skillID].skillName);
     }
 
@@ -2327,7 +2348,7 @@ public class AllSkill : MonoBehaviour
                 tempList.Add(Manager.instace.soldierInfoItemList[i]);
             }
             float time = 10;
-            StartCoroutine(PrimaryGemscontroller(time, tempList, addAtk));
+            StartCoroutine(Pending(PrimaryGemscontroller(time, tempList, addAtk)));
             // Set after the revert is scheduled. The guard holds until PrimaryGemscontroller
             // clears it after 10 s.
             primaryGemsController = true;
@@ -2419,7 +2440,7 @@ public class AllSkill : MonoBehaviour
                 tempList.Add(Manager.instace.soldierInfoItemList[i]);
             }
             float keepTime = 10;
-            StartCoroutine(IntermediateGemscontroller(keepTime, tempList, aspds));
+            StartCoroutine(Pending(IntermediateGemscontroller(keepTime, tempList, aspds)));
             soldierInfoItem.ShowSkillResult(Manager.instace.skillDes[skillID].skillName);
         }
     }
@@ -2496,7 +2517,7 @@ public class AllSkill : MonoBehaviour
                 }
             }
             float time = 10;
-            StartCoroutine(Seniogems(time, tempList, instance));
+            StartCoroutine(Pending(Seniogems(time, tempList, instance)));
             realityBefall = true;
             soldierInfoItem.ShowSkillResult(Manager.instace.skillDes[skillID].skillName);
         }

@@ -235,8 +235,9 @@ public class GemPanel : MonoBehaviour
         switchBtnText.text = Manager.instace.baseLanguage[8];
 
         // Gold offered per trade is five times the saved "damagedMin" value. This parse throws if
-        // the key is missing or not a number.
-        switchGold = long.Parse(PlayerPrefs.GetString("damagedMin"))*5;
+        // the key is missing or not a number. The value is capped before the multiply, which
+        // would overflow past 1.8e18.
+        switchGold = Math.Min(long.Parse(PlayerPrefs.GetString("damagedMin")), 9000000000000000000L / 5)*5;
         // The result is clamped to at most 9e18 and at least 500000. For example, a "damagedMin"
         // of 40000 gives 200000, which is raised to 500000.
         if(switchGold > 9000000000000000000L)
@@ -305,10 +306,12 @@ public class GemPanel : MonoBehaviour
 
     private void OnDisable()
     {
-        // DORewind puts the icons back at their start rotation, so the spin does not continue
-        // while the panel is hidden.
+        // DORewind puts the icons back at their start rotation, and the spin is killed, so it does
+        // not continue while the panel is hidden; SetAdsState starts a new one.
         gemAdsBtnImage.transform.DORewind(true);
         mxbAdsBtnImage.transform.DORewind(true);
+        gemAdsBtnImage.transform.DOKill();
+        mxbAdsBtnImage.transform.DOKill();
     }
 
     /// <summary>

@@ -100,7 +100,7 @@ public class LorbetraAds : MonoBehaviour
 
     public void BackGame()
     {
-        if (outlinePanel)
+        if (!outlinePanel)
         {
             outlinePanel = Manager.instace.transform.Find("outlinePanel").GetComponent<OutlinePanel>();
         }

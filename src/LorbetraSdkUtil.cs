@@ -66,6 +66,8 @@ public class LorbetraSdkUtil : MonoBehaviour
         catch (Exception e)
         {
             Debug.LogError("Unity-ShowAD:" + e);
+            // The caller hears of the failure as of an ad not watched.
+            OnAdCallback(adPostionName + "|1");
         }
     }
 
@@ -115,7 +117,8 @@ public class LorbetraSdkUtil : MonoBehaviour
                 AndroidJavaObject map = obj_Activity.Call<AndroidJavaObject>("unityLogEventMap");
                 foreach (KeyValuePair<string, string> keyAndValue in dic)
                 {
-                    map.Call("put", keyAndValue.Key, keyAndValue.Value);
+                    // put answers the old value, so it is called in the form that returns one.
+                    map.Call<AndroidJavaObject>("put", keyAndValue.Key, keyAndValue.Value);
                 }
                 obj_Activity.Call("unityLogEvent", key, map);
             }

@@ -67,6 +67,7 @@ public class OpenSkillPanel : MonoBehaviour
         // it backwards.
         transform.localScale = Vector3.zero;
         gameObject.SetActive(true);
+        transform.DOKill();
         tweener = transform.DOScale(new Vector3(1, 1, 1), 0.3f).SetEase(Ease.InQuad).SetAutoKill(false);
     }
 

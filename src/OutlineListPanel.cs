@@ -87,6 +87,11 @@ public class OutlineListPanel : MonoBehaviour
                     }
                 }
             }
+            // Striped again in the sorted order.
+            for (int i = 0; i < randGrids.Count; ++i)
+            {
+                randGrids[i].GetComponent<Image>().color = colors[i % 2];
+            }
             // Cleared so the next fill starts a fresh batch.
             randGrids.Clear();
         }

@@ -169,9 +169,9 @@ public class OutlinePanel : MonoBehaviour
     void ShowOutlineEarnings()
     {
         Manager.instace.outlineListPanel.Init();
-        // Seconds since the saved time, capped at 28800 (8 hours). InitData stores "outlineTime" for
-        // a new save, so it is there at the first start.
-        int timeFlag = (int)(System.DateTime.Now - System.DateTime.Parse(PlayerPrefs.GetString("outlineTime"))).TotalSeconds;
+        // Seconds since the saved time, capped at 28800 (8 hours), and none if the clock was set
+        // back. InitData stores "outlineTime" for a new save, so it is there at the first start.
+        int timeFlag = System.Math.Max(0, (int)(System.DateTime.Now - System.DateTime.Parse(PlayerPrefs.GetString("outlineTime"))).TotalSeconds);
         if (timeFlag > 28800)
         {
             timeFlag = 28800;

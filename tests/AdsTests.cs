@@ -69,6 +69,17 @@ public class AdsTests : GameTest
     }
 
     [Fact]
+    public void AClockSetBackEarnsNothingOffline()
+    {
+        StartGame();
+        StartAway(-60);
+        Assert.Equal("0", TextOf(Offline + "gold/Text"));
+        Assert.Equal("0", TextOf(Offline + "power/Text"));
+        Assert.True(Host.Tap(Find(Offline + "cancelBtn")));
+        Assert.Equal(0, manager.crystalPanel.Power);
+    }
+
+    [Fact]
     public void TheOfflineAdPaysTheGoldTooUnlessSkipped()
     {
         StartGame();
@@ -219,6 +230,12 @@ public class AdsTests : GameTest
         PlayerPrefs.SetString("damagedMin", "200000");
         OpenShop();
         Assert.Equal("用20宝石兑换1,000,000金币", TextOf(Shop + "switchGold/switchText"));
+
+        // Past 1.8e18 the trade stops at its ceiling.
+        PlayerPrefs.SetString("damagedMin", "2000000000000000000");
+        Tap("operatePanel/bottomBar/goodsPanelBtn");
+        OpenShop();
+        Assert.Equal("用20宝石兑换" + manager.NumShow("9000000000000000000") + "金币", TextOf(Shop + "switchGold/switchText"));
     }
 
     [Fact]

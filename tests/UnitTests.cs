@@ -90,6 +90,50 @@ public class UnitTests : GameTest
         Host.Wait(4);
         Assert.True(unit.enabled);
         Assert.True(unit.totalDamage > damage);
+        // The next cycle starts as the boost ends, at 110 s.
+        Host.Wait(96.6f);
+        Assert.Contains(manager.soldierInfoItemList, u => !u.enabled);
+    }
+
+    [Fact]
+    public void PulseDrillGivesOgresCritForTwentySecondsEveryEighty()
+    {
+        // Unit 17 owns PulseDrill (34, from Lv.10); unit 4 is an Ogre.
+        SoldierInfoItem ogre = Saved("soldier_4", 1, "soldier_17", 1, "soldier_17_atkLv", 10).soldierInfoItemList[1];
+        Host.Wait(80.1f);
+        Assert.Equal(20, ogre.SkillTempCritProb);
+        Host.Wait(20);
+        Assert.Equal(0, ogre.SkillTempCritProb);
+        Host.Wait(60);
+        Assert.Equal(20, ogre.SkillTempCritProb);
+    }
+
+    [Fact]
+    public void LosingWishTakesBackWhatItGaveEachUnit()
+    {
+        // Unit 2 holds Wish (57) as its extra skill: unit 0 gets 0.1, unit 1 only its 0.05 above the floor.
+        Saved("soldier_1", 1, "soldier_1_aspd", 1.25f, "soldier_2", 1, "soldier_2_atkLv", 50, "soldier_2_openSkill", 57, "gem", "100");
+        Assert.Equal(0.1f, Unit(0).SkillTempAspd);
+        Assert.Equal(0.2f, Unit(1).TotalAspd);
+        Tap(Row + 2);
+        Tap(Extra + "openSkillBtn");
+        Tap(Panel + "openSkillPanel/confirmBtn");
+        Assert.DoesNotContain(57, Unit(2).skillIDList);
+        Assert.Equal(new[] { 0f, 0f }, new[] { Unit(0).SkillTempAspd, Unit(1).SkillTempAspd });
+    }
+
+    [Fact]
+    public void LimAspdTakesBackOnlyItsOwnSpeed()
+    {
+        // Unit 32 owns LovesPraise (65): every 60 s, faster for 10 s. Its extra skill LimAspd (15)
+        // takes it to the floor for 5 s, here while LovesPraise ends.
+        SoldierInfoItem unit = Saved("soldier_32", 1, "soldier_32_atkLv", 50, "soldier_32_openSkill", 15).soldierInfoItemList[1];
+        Host.Wait(80);
+        // Between its 5 s spells, nothing is left of either.
+        bool cleared = false;
+        for (int i = 0; i < 2000 && !cleared; i++, Host.Frame())
+            cleared = Mathf.Abs(unit.SkillTempAspd) < 0.001f;
+        Assert.True(cleared);
     }
 
     [Fact]
