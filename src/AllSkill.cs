@@ -1809,9 +1809,10 @@ public class AllSkill : MonoBehaviour
                 for (int i = 0; i < Manager.instace.soldierInfoItemList.Count; i++)
                 {
                     // Removes what this unit was given; a unit bought since was given nothing.
-                    if (wishApsd.ContainsKey(Manager.instace.soldierInfoItemList[i]))
+                    float given;
+                    if (wishApsd.TryGetValue(Manager.instace.soldierInfoItemList[i], out given))
                     {
-                        Manager.instace.soldierInfoItemList[i].SkillTempAspd -= wishApsd[Manager.instace.soldierInfoItemList[i]];
+                        Manager.instace.soldierInfoItemList[i].SkillTempAspd -= given;
                     }
                     Manager.instace.soldierInfoItemList[i].UpdateShowAspd();
                 }

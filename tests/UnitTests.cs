@@ -99,7 +99,8 @@ public class UnitTests : GameTest
     public void PulseDrillGivesOgresCritForTwentySecondsEveryEighty()
     {
         // Unit 17 owns PulseDrill (34, from Lv.10); unit 4 is an Ogre.
-        SoldierInfoItem ogre = Saved("soldier_4", 1, "soldier_17", 1, "soldier_17_atkLv", 10).soldierInfoItemList[1];
+        Saved("soldier_4", 1, "soldier_17", 1, "soldier_17_atkLv", 10);
+        SoldierInfoItem ogre = Unit(1);
         Host.Wait(80.1f);
         Assert.Equal(20, ogre.SkillTempCritProb);
         Host.Wait(20);
@@ -127,7 +128,8 @@ public class UnitTests : GameTest
     {
         // Unit 32 owns LovesPraise (65): every 60 s, faster for 10 s. Its extra skill LimAspd (15)
         // takes it to the floor for 5 s, here while LovesPraise ends.
-        SoldierInfoItem unit = Saved("soldier_32", 1, "soldier_32_atkLv", 50, "soldier_32_openSkill", 15).soldierInfoItemList[1];
+        Saved("soldier_32", 1, "soldier_32_atkLv", 50, "soldier_32_openSkill", 15);
+        SoldierInfoItem unit = Unit(1);
         Host.Wait(80);
         // Between its 5 s spells, nothing is left of either.
         bool cleared = false;
