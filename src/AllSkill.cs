@@ -1113,10 +1113,10 @@ public class AllSkill : MonoBehaviour
         // 符合条件
         if (soldierInfoItem.skillIDList.Contains(skillID) == false)
             return;
-        long addAtk = (long)(soldierInfoItem.TotalAtk * 1.5f);
+        long addGold = (long)(soldierInfoItem.TotalAtk * 1.5f);
         // Converts to Gold rather than damage, at 1.5x TotalAtk per attack with no chance roll.
-        Manager.instace.Gold += addAtk;
-        soldierInfoItem.ShowSkillResult(Manager.instace.skillDes[skillID].skillName, addAtk);
+        Manager.instace.Gold += addGold;
+        soldierInfoItem.ShowSkillResult(Manager.instace.skillDes[skillID].skillName, addGold);
     }
 
     // 觉醒技巧
@@ -2505,7 +2505,7 @@ public class AllSkill : MonoBehaviour
             Manager.instace.crystalPanel.Reality -= realityLoss;
             Manager.instace.crystalPanel.Space -= spaceLoss;
             Manager.instace.boss.Damaged(damage, soldierInfoItem, true);
-            float instance = 20;
+            float crit = 20;
             List<SoldierInfoItem> tempList = new List<SoldierInfoItem>();
             for (int i = 0; i < Manager.instace.soldierInfoItemList.Count; i++)
             {
@@ -2513,12 +2513,12 @@ public class AllSkill : MonoBehaviour
                 // the revert, so the removal matches what was added.
                 if (Manager.instace.soldierInfoItemList[i].TotalCritProb < 100)
                 {
-                    Manager.instace.soldierInfoItemList[i].SkillTempCritProb += instance;
+                    Manager.instace.soldierInfoItemList[i].SkillTempCritProb += crit;
                     tempList.Add(Manager.instace.soldierInfoItemList[i]);
                 }
             }
             float time = 10;
-            StartCoroutine(Pending(Seniogems(time, tempList, instance)));
+            StartCoroutine(Pending(Seniogems(time, tempList, crit)));
             realityBefall = true;
             soldierInfoItem.ShowSkillResult(Manager.instace.skillDes[skillID].skillName);
         }

@@ -24,24 +24,24 @@ public class GiftBtnEvent : MonoBehaviour,IPointerDownHandler,IPointerUpHandler
         // The handler is chosen by the first digit found in the parent's name. Any name without 0
         // to 4 maps to button 5.
         giftType = transform.parent.parent.GetComponent<GiftType>();
-        string str = transform.parent.name;
-        if(str.Contains("0"))
+        string parentName = transform.parent.name;
+        if(parentName.Contains("0"))
         {
             action = new UnityAction(giftType.OnBtn_0_Click);
         }
-        else if(str.Contains("1"))
+        else if(parentName.Contains("1"))
         {
             action = new UnityAction(giftType.OnBtn_1_Click);
         }
-        else if(str.Contains("2"))
+        else if(parentName.Contains("2"))
         {
             action = new UnityAction(giftType.OnBtn_2_Click);
         }
-        else if(str.Contains("3"))
+        else if(parentName.Contains("3"))
         {
             action = new UnityAction(giftType.OnBtn_3_Click);
         }
-        else if(str.Contains("4"))
+        else if(parentName.Contains("4"))
         {
             action = new UnityAction(giftType.OnBtn_4_Click);
         }

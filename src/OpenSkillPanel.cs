@@ -82,13 +82,13 @@ public class OpenSkillPanel : MonoBehaviour
 
         Manager.instace.Gem -= price;
 
-        int skillAID = -1;
+        int skillID = -1;
 
         do
         {
             // Weighted pick over cumulative prob values, with randNum in 1..999. Example: probs
             // 300 and 700 with randNum 450 reach 1000 at index 1. If the sum never passes randNum,
-            // skillAID stays -1.
+            // skillID stays -1.
             int randNum = Random.Range(1, 1000);
             int sum = 0;
 
@@ -99,20 +99,20 @@ public class OpenSkillPanel : MonoBehaviour
                     sum += Manager.instace.skillDes[i].prob;
                     if (sum > randNum)
                     {
-                        skillAID = i;
+                        skillID = i;
                         break;
                     }
                 }
             }
-        } while (skillAID == soldierInfoItem.soldier.id * 2 || skillAID == soldierInfoItem.soldier.id * 2 + 1);
+        } while (skillID == soldierInfoItem.soldier.id * 2 || skillID == soldierInfoItem.soldier.id * 2 + 1);
 
-        PlayerPrefs.SetInt("soldier_" + soldierInfoItem.soldier.id + "_openSkill", skillAID);
+        PlayerPrefs.SetInt("soldier_" + soldierInfoItem.soldier.id + "_openSkill", skillID);
         // At most three skills; the third slot is replaced by the new purchase.
         if (soldierInfoItem.skillIDList.Count == 3)
         {
             soldierInfoItem.skillIDList.RemoveAt(2);
         }
-        soldierInfoItem.skillIDList.Add(skillAID);
+        soldierInfoItem.skillIDList.Add(skillID);
         transform.parent.GetComponent<SoldierPanel>().UpdateSkill_2();
         OnCancelClick();
         soldierInfoItem.allSkill.InitCall();

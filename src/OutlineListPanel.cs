@@ -19,7 +19,7 @@ public class OutlineListPanel : MonoBehaviour
 
     List<OutlineGrid> grids = new List<OutlineGrid>();
 
-    List<OutlineGrid> randGrids = new List<OutlineGrid>();
+    List<OutlineGrid> rankGrids = new List<OutlineGrid>();
 
     void Awake()
     {
@@ -69,31 +69,31 @@ public class OutlineListPanel : MonoBehaviour
 
         // Rows are sorted once a row exists for every hero, so SetList must be called exactly once
         // per hero.
-        randGrids.Add(grid);
-        if (randGrids.Count == Manager.instace.soldierInfoItemList.Count)
+        rankGrids.Add(grid);
+        if (rankGrids.Count == Manager.instace.soldierInfoItemList.Count)
         {
-            for (int i = 0; i < randGrids.Count; ++i)
+            for (int i = 0; i < rankGrids.Count; ++i)
             {
                 // Bubble sort in descending order, swapping sibling indices together with list
                 // entries so that display order matches.
-                for (int j = 0; j < randGrids.Count - i - 1; ++j)
+                for (int j = 0; j < rankGrids.Count - i - 1; ++j)
                 {
-                    if (randGrids[j + 1].damage > randGrids[j].damage)
+                    if (rankGrids[j + 1].damage > rankGrids[j].damage)
                     {
-                        OutlineGrid temp = randGrids[j];
-                        randGrids[j] = randGrids[j + 1];
-                        randGrids[j + 1] = temp;
-                        randGrids[j + 1].transform.SetSiblingIndex(randGrids[j].transform.GetSiblingIndex());
+                        OutlineGrid temp = rankGrids[j];
+                        rankGrids[j] = rankGrids[j + 1];
+                        rankGrids[j + 1] = temp;
+                        rankGrids[j + 1].transform.SetSiblingIndex(rankGrids[j].transform.GetSiblingIndex());
                     }
                 }
             }
             // Striped again in the sorted order.
-            for (int i = 0; i < randGrids.Count; ++i)
+            for (int i = 0; i < rankGrids.Count; ++i)
             {
-                randGrids[i].GetComponent<Image>().color = colors[i % 2];
+                rankGrids[i].GetComponent<Image>().color = colors[i % 2];
             }
             // Cleared so the next fill starts a fresh batch.
-            randGrids.Clear();
+            rankGrids.Clear();
         }
     }
 

@@ -171,16 +171,16 @@ public class OutlinePanel : MonoBehaviour
         Manager.instace.outlineListPanel.Init();
         // Seconds since the saved time, capped at 28800 (8 hours), and none if the clock was set
         // back. InitData stores "outlineTime" for a new save, so it is there at the first start.
-        int timeFlag = System.Math.Max(0, (int)(System.DateTime.Now - System.DateTime.Parse(PlayerPrefs.GetString("outlineTime"))).TotalSeconds);
-        if (timeFlag > 28800)
+        int offlineSeconds = System.Math.Max(0, (int)(System.DateTime.Now - System.DateTime.Parse(PlayerPrefs.GetString("outlineTime"))).TotalSeconds);
+        if (offlineSeconds > 28800)
         {
-            timeFlag = 28800;
+            offlineSeconds = 28800;
         }
 
         for (int i = 0; i < Manager.instace.soldierInfoItemList.Count; ++i)
         {
             // Example: DPS 50 over 3600 s gives 180000 damage for that hero.
-            long damage = (long)(Manager.instace.soldierInfoItemList[i].DPS * timeFlag);
+            long damage = (long)(Manager.instace.soldierInfoItemList[i].DPS * offlineSeconds);
             outlineDamage += damage;
             Manager.instace.outlineListPanel.SetList(Manager.instace.soldierInfoItemList[i].soldierImage.sprite, Manager.instace.soldierInfoItemList[i].soldier.name, damage);
         }
@@ -193,12 +193,12 @@ public class OutlinePanel : MonoBehaviour
         goldText.text = Manager.instace.NumShow(outlineDamage.ToString());
         // Per-second rate is rate divided by cycle time, multiplied by seconds. Example: rate 10,
         // time 5 and 100 s give 200. Each crystal is capped below at 900000000000000.
-        outlinePower = (long)(Manager.instace.crystalPanel.PowerProduceRate / Manager.instace.crystalPanel.powerTime * timeFlag);
-        outlineSpirit = (long)(Manager.instace.crystalPanel.SpiritProduceRate / Manager.instace.crystalPanel.spiritTime * timeFlag);
-        outlineReality = (long)(Manager.instace.crystalPanel.RealityProduceRate / Manager.instace.crystalPanel.realityTime * timeFlag);
-        outlineSoul = (long)(Manager.instace.crystalPanel.SoulProduceRate / Manager.instace.crystalPanel.soulTime * timeFlag);
-        outlineTime = (long)(Manager.instace.crystalPanel.TimeProduceRate / Manager.instace.crystalPanel.timeTime * timeFlag);
-        outlineSpace = (long)(Manager.instace.crystalPanel.SpaceProduceRate / Manager.instace.crystalPanel.spaceTime * timeFlag);
+        outlinePower = (long)(Manager.instace.crystalPanel.PowerProduceRate / Manager.instace.crystalPanel.powerTime * offlineSeconds);
+        outlineSpirit = (long)(Manager.instace.crystalPanel.SpiritProduceRate / Manager.instace.crystalPanel.spiritTime * offlineSeconds);
+        outlineReality = (long)(Manager.instace.crystalPanel.RealityProduceRate / Manager.instace.crystalPanel.realityTime * offlineSeconds);
+        outlineSoul = (long)(Manager.instace.crystalPanel.SoulProduceRate / Manager.instace.crystalPanel.soulTime * offlineSeconds);
+        outlineTime = (long)(Manager.instace.crystalPanel.TimeProduceRate / Manager.instace.crystalPanel.timeTime * offlineSeconds);
+        outlineSpace = (long)(Manager.instace.crystalPanel.SpaceProduceRate / Manager.instace.crystalPanel.spaceTime * offlineSeconds);
         outlinePower = (outlinePower > 900000000000000) ? 900000000000000 : outlinePower;
         outlineSpirit = (outlineSpirit > 900000000000000) ? 900000000000000 : outlineSpirit;
         outlineReality = (outlineReality > 900000000000000) ? 900000000000000 : outlineReality;
