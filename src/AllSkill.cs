@@ -1779,7 +1779,7 @@ public class AllSkill : MonoBehaviour
         long result = soldierInfoItem.PanelAtk * 2;
         // The boost is 2x PanelAtk at trigger time, kept in result so the exact same amount is
         // removed 20 s later, even if PanelAtk has since changed.
-        soldierInfoItem.SkillTempAtk += soldierInfoItem.PanelAtk * 2;
+        soldierInfoItem.SkillTempAtk += result;
         StartCoroutine(Pending(CancleTitan(keepTime, result)));
         soldierInfoItem.ShowSkillResult(Manager.instace.skillDes[skillID].skillName, result);
     }

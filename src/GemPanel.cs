@@ -178,8 +178,8 @@ public class GemPanel : MonoBehaviour
 
         gemAdsBtnImage = watchBtn.GetComponent<Image>();
         mxbAdsBtnImage = mxb_watchBtn.GetComponent<Image>();
-        adIcons[0] = (Resources.Load("Texture/看视频",typeof(Sprite)) as Sprite);
-        adIcons[1] = (Resources.Load("Texture/断网图标",typeof(Sprite)) as Sprite);
+        adIcons[0] = Resources.Load("Texture/看视频",typeof(Sprite)) as Sprite;
+        adIcons[1] = Resources.Load("Texture/断网图标",typeof(Sprite)) as Sprite;
 
         purchasingPanel = transform.Find("purchasingPanel").gameObject;
         purchasingBtn = content.Find("purchasingBtn").GetComponent<Button>();

@@ -27,27 +27,27 @@ public class GiftBtnEvent : MonoBehaviour,IPointerDownHandler,IPointerUpHandler
         string parentName = transform.parent.name;
         if(parentName.Contains("0"))
         {
-            action = new UnityAction(giftType.OnBtn_0_Click);
+            action = giftType.OnBtn_0_Click;
         }
         else if(parentName.Contains("1"))
         {
-            action = new UnityAction(giftType.OnBtn_1_Click);
+            action = giftType.OnBtn_1_Click;
         }
         else if(parentName.Contains("2"))
         {
-            action = new UnityAction(giftType.OnBtn_2_Click);
+            action = giftType.OnBtn_2_Click;
         }
         else if(parentName.Contains("3"))
         {
-            action = new UnityAction(giftType.OnBtn_3_Click);
+            action = giftType.OnBtn_3_Click;
         }
         else if(parentName.Contains("4"))
         {
-            action = new UnityAction(giftType.OnBtn_4_Click);
+            action = giftType.OnBtn_4_Click;
         }
         else
         {
-            action = new UnityAction(giftType.OnBtn_5_Click);
+            action = giftType.OnBtn_5_Click;
         }
         // Burst size is capped at transmigration + 1 and at most 200.
         max = max > Manager.instace.transmigration + 1 ? Manager.instace.transmigration + 1 : max;

@@ -50,12 +50,7 @@ public class LorbetraAds : MonoBehaviour
 
     public bool CouldShowAds(string pos)
     {
-        if (LorbetraSdkUtil.GetInstance().IsEnabledAd(pos))
-        {
-            return true;
-        }
-
-        return false;
+        return LorbetraSdkUtil.GetInstance().IsEnabledAd(pos);
     }
 
     /// <summary>

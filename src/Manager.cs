@@ -241,7 +241,7 @@ public class Manager : MonoBehaviour
     private void Awake()
     {
         Application.targetFrameRate = 50;
-        Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
         instace = this;
 
@@ -370,7 +370,7 @@ public class Manager : MonoBehaviour
         Gem = long.Parse(GetString("gem"));
 
         transmigration = GetInt("transmigration");
-        memoryUp = GetInt("memory") == 0 ? false : true;
+        memoryUp = GetInt("memory") != 0;
 
         // The level cap grows by 50 per rebirth and stops at 500. For example, 3 rebirths give
         // 350, and 6 or more give 500.
@@ -590,7 +590,7 @@ public class Manager : MonoBehaviour
 
         GameObject obj = Instantiate(obj_soldierInfoItem, battleSoldierContent) as GameObject;
         SoldierInfoItem item = obj.GetComponent<SoldierInfoItem>();
-        item.SetSoldierInfo((spriteArray_soldier[id] as Sprite), id, soldierBaseValue[id], soldierName[id]);
+        item.SetSoldierInfo(spriteArray_soldier[id] as Sprite, id, soldierBaseValue[id], soldierName[id]);
         soldierInfoItemList.Add(item);
         //重新排序
         if (battleSoldierContent.childCount > 1 && id < battleSoldierContent.GetChild(battleSoldierContent.childCount - 2).GetComponent<SoldierInfoItem>().soldier.id)

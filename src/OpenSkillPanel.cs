@@ -51,7 +51,7 @@ public class OpenSkillPanel : MonoBehaviour
 
         // The PlayerPrefs key exists once a skill has been bought, and picks which description is
         // shown.
-        if (!PlayerPrefs.HasKey(("soldier_" + soldierInfoItem.soldier.id + "_openSkill")))
+        if (!PlayerPrefs.HasKey("soldier_" + soldierInfoItem.soldier.id + "_openSkill"))
         {
             desText.text = Manager.instace.baseLanguage[14].Replace("[name]", Manager.instace.soldierName[soldierInfoItem.soldier.id]);
         }

@@ -161,7 +161,7 @@ public class SoldierPanel : MonoBehaviour
         // Tapping the soldier's own row collapses this panel and refreshes that row in the list.
         soldierInfoItemBtn.onClick.AddListener(delegate
         {
-            this.gameObject.SetActive(false);
+            gameObject.SetActive(false);
             soldierInfoItem.UpdateShow();
         });
         atkUpBtn.onClick.AddListener(OnAtkUpClick);
@@ -231,7 +231,7 @@ public class SoldierPanel : MonoBehaviour
         // Scroll the skill list back to the top so a newly opened soldier never starts where the
         // previous one was scrolled.
         content.anchoredPosition = Vector2.zero;
-        this.gameObject.SetActive(true);
+        gameObject.SetActive(true);
     }
 
 
