@@ -244,9 +244,9 @@ public class GemPanel : MonoBehaviour
         {
             switchGold = 9000000000000000000L;
         }
-        else if(switchGold < 500000)
+        else if(switchGold < switchGoldMin)
         {
-            switchGold = 500000;
+            switchGold = switchGoldMin;
         }
         switchGoldText.text = Manager.instace.baseLanguage[66].Replace("[value]", switchGold_GemCount.ToString()).Replace("[gold]",Manager.instace.NumShow(switchGold.ToString()));
         switchGoldBtnText.text = Manager.instace.baseLanguage[8];
